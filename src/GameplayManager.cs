@@ -128,10 +128,10 @@ public class GameplayManager : MonoBehaviour
 	/// </summary>
 	public void OnClickPause()
 	{
-		if (GameEvents.Instance.CurrentScreen == GameEvents.Screen.playerControls)
+		if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Gameplay)
 		{
 			AudioManager.Instance.PlayButton();
-			GameEvents.Instance.CurrentScreen = GameEvents.Screen.gamePaused;
+			GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Pause;
 			GameplayFadeOut();
 
 			// Alpha is forced to 0 before activation so the fader tweens in from fully
@@ -157,10 +157,10 @@ public class GameplayManager : MonoBehaviour
 
 	public void OnClickResume ()
 	{
-		if (GameEvents.Instance.CurrentScreen == GameEvents.Screen.gamePaused)
+		if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Pause)
 		{
 			AudioManager.Instance.PlayButton();
-			GameEvents.Instance.CurrentScreen = GameEvents.Screen.playerControls;
+			GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Gameplay;
 			// Time has to be restored before the closing tweens start, or they would never
 			// advance.
 			Time.timeScale = 1;
@@ -230,9 +230,9 @@ public class GameplayManager : MonoBehaviour
 	/// </summary>
 	public void Gameover()
 	{
-		if (GameEvents.Instance.CurrentScreen == GameEvents.Screen.playerControls)
+		if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Gameplay)
 		{
-			GameEvents.Instance.CurrentScreen = GameEvents.Screen.gameOver;
+			GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.LevelFailure;
 			GameplayFadeOut();
 
 			TheImage = GameoverFader.transform.GetComponent<Image>();
@@ -257,9 +257,9 @@ public class GameplayManager : MonoBehaviour
 	/// </summary>
 	public void LevelCompleted()
 	{
-		if (GameEvents.Instance.CurrentScreen == GameEvents.Screen.playerControls)
+		if (GameEvents.Instance.CurrentScreen == (int)GameEvents.CurScreen.Gameplay)
 		{
-			GameEvents.Instance.CurrentScreen = GameEvents.Screen.levelCompleted;
+			GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.LevelCompletion;
 
 			// Progress only ever moves forward. Replaying an earlier level keeps the higher
 			// record.
@@ -314,7 +314,7 @@ public class GameplayManager : MonoBehaviour
 		Time.timeScale = 1;
 		InAppData.Instance.setCurrentObjective(1);
 		AudioManager.Instance.PlayButton();
-		GameEvents.Instance.CurrentScreen = GameEvents.Screen.playerControls;
+		GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Gameplay;
 		SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
 	}
 
@@ -325,7 +325,7 @@ public class GameplayManager : MonoBehaviour
 		// No upper bound is checked. ObjectivesManager holds 10 levels, so level 11 would index
 		// past its table.
 		InAppData.Instance.setCurrentLevel(InAppData.Instance.getCurrentLevel() + 1);
-		GameEvents.Instance.CurrentScreen = GameEvents.Screen.playerControls;
+		GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Gameplay;
 		LoadingScreenManager.LoadScene(3);
 	}
 
@@ -333,7 +333,7 @@ public class GameplayManager : MonoBehaviour
 	{
 		Time.timeScale = 1;
 		AudioManager.Instance.PlayButton();
-		GameEvents.Instance.CurrentScreen = GameEvents.Screen.starScreen;
+		GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Menu;
 		SceneManager.LoadScene("Main");
 	}
 

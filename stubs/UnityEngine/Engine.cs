@@ -91,6 +91,8 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get => position; set => position = value; }
 
+		public Vector3 lossyScale => parent == null ? localScale : new Vector3(parent.lossyScale.x * localScale.x, parent.lossyScale.y * localScale.y, parent.lossyScale.z * localScale.z);
+
 		public Vector3 eulerAngles
 		{
 			get => angles;

@@ -89,7 +89,7 @@ public static class Host
 		{
 			var text = o.GetComponent<Text>();
 			var image = o.GetComponent<Image>();
-			Console.WriteLine("  " + o.name + (text == null ? "" : $" text \"{text.text}\" alpha {text.color.a:0.##}") + (image == null ? "" : $" sprite {image.sprite?.name} alpha {image.color.a:0.##}") + $" scale {o.transform.lossyScale} pos {o.transform.position}");
+			Console.WriteLine("  " + o.name + (text == null ? "" : $" text \"{text.text}\" alpha {text.color.a:0.##}") + (image == null ? "" : $" sprite {image.sprite?.name} alpha {image.color.a:0.##}") + $" scale {o.transform.lossyScale} pos {o.transform.position}" + (o.transform.eulerAngles.z == 0 ? "" : $" rotation {o.transform.eulerAngles}"));
 		}
 	}
 }

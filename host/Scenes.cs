@@ -81,7 +81,79 @@ public static class Scenes
 		Img("LoadingScreen").AddComponent<LoadingScreenManager>();
 	}
 
+	static GameObject Txt(string name, GameObject parent = null, bool active = true)
+	{
+		var go = Obj(name, parent, active);
+		go.AddComponent<Text>();
+		return go;
+	}
+
+	static Sprite[] Sprites(string prefix, int count) => Enumerable.Range(1, count).Select(n => new Sprite { name = prefix + n }).ToArray();
+
+	static GameObject Box(string name, Vector3 center, Vector3 size, bool isTrigger)
+	{
+		var go = Obj(name);
+		go.transform.position = center;
+		var box = go.AddComponent<BoxCollider>();
+		box.size = size;
+		box.isTrigger = isTrigger;
+		return go;
+	}
+
+	/// <summary>
+	/// Gravity, jump force and the head pose are chosen so a dive from the lowest platform reaches the
+	/// water in about 2 s: the head's right axis leans back, giving the full forward push.
+	/// </summary>
 	static void Gameplay()
 	{
+		var player = Obj("Player");
+		player.tag = "Player";
+		player.AddComponent<CharacterController>();
+		var controller = player.AddComponent<Controller>();
+		controller.gravity = 8;
+		controller.jumpForce = 5;
+		controller.geometry = Obj("Geometry", player);
+		controller.animController = player.AddComponent<Animator>();
+		controller.HeadBone = Obj("HeadBone", player);
+		controller.HeadBone.transform.eulerAngles = new Vector3(0, 0, 150);
+		controller.HeaderSprite = Img("HeaderSprite", player);
+
+		// Each platform's top is an objective's player position, with the front edge 0.2 ahead.
+		var tops = new[] { new Vector3(0.74f, 6.03f, -5.29f), new Vector3(0.11f, 8.64f, -4.43f), new Vector3(-0.52f, 11.71f, -5.29f) };
+		for (int i = 0; i < tops.Length; i++)
+			Box("Platform" + (i + 1), tops[i] + new Vector3(-0.3f, -0.5f, 0), new Vector3(1, 1, 0.8f), false);
+		var splash = new GameObject("Splash");
+		Engine.objects.Remove(splash);
+		Box("Water", new Vector3(0, -10, -5), new Vector3(100, 20, 100), true).AddComponent<DiveDetection>().SplashEffect = splash;
+		Box("PoolFloor", new Vector3(0, -21, -5), new Vector3(100, 2, 100), false);
+		Obj("Main Camera").AddComponent<CameraShake>().transform.position = new Vector3(4, 6, -15);
+
+		var hud = Obj("Canvas");
+		var managers = Obj("Managers");
+		managers.AddComponent<ObjectivesManager>();
+		managers.AddComponent<ThreeStarManager>();
+		managers.AddComponent<TouchInput>();
+		var stunt = managers.AddComponent<StuntManager>();
+		stunt.Stickman = controller.geometry;
+		stunt.DiveAngleText = Txt("DiveAngleText", hud, false).GetComponent<Text>();
+
+		var game = managers.AddComponent<GameplayManager>();
+		game.BackgroundMusic = Sound("GameplayMusic", managers);
+		game.Degree = Enumerable.Range(1, 13).Select(n => new Sprite { name = "Degree" + n * 10 }).ToArray();
+		game.GreenFeedback = Sprites("GreenFeedback", 2);
+		game.BlueFeedback = Sprites("BlueFeedback", 2);
+		game.WhiteFeedback = Sprites("WhiteFeedback", 4);
+		game.TextualFeedack = Img("TextualFeedback", hud, false).GetComponent<Image>();
+		game.ObjectiveFailedSprites = new[] { Img("HeaderFailed", hud, false), Img("FlipsFailed", hud, false) };
+		game.DegreeObjectiveImage = Img("DegreeObjectiveImage", hud).GetComponent<Image>();
+		game.DegreeObjectiveText = Txt("DegreeObjectiveText", hud).GetComponent<Text>();
+		game.FlipObjectiveImage = Img("FlipObjectiveImage", hud).GetComponent<Image>();
+		game.FlipObjectiveText = Txt("FlipObjectiveText", hud).GetComponent<Text>();
+		game.GameplayScreenElements = new[] { game.DegreeObjectiveImage.gameObject, game.DegreeObjectiveText.gameObject, game.FlipObjectiveImage.gameObject, game.FlipObjectiveText.gameObject };
+		game.LevelCompleteFader = Img("LevelCompleteFader", hud, false);
+		game.LevelCompleteScreen = Img("LevelCompleteScreen", hud, false);
+		game.Stars = Imgs(game.LevelCompleteScreen, "Star1", "Star2", "Star3").Select(s => s.GetComponent<Image>()).ToArray();
+		foreach (var star in game.Stars)
+			star.transform.localScale = new Vector3(0, 0, 0);
 	}
 }

@@ -85,6 +85,8 @@ public static class Host
 	{
 		var scene = SceneManager.GetActiveScene();
 		Console.WriteLine($"scene {scene.buildIndex} {scene.name} screen {(GameEvents.CurScreen)GameEvents.Instance.CurrentScreen} timeScale {Time.timeScale}");
+		if (RenderSettings.skybox != null)
+			Console.WriteLine($"  skybox _FadeRate {RenderSettings.skybox.GetFloat("_FadeRate"):0.##}");
 		foreach (var o in Engine.objects.Where(o => o.activeInHierarchy))
 		{
 			var text = o.GetComponent<Text>();

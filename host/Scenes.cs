@@ -149,11 +149,26 @@ public static class Scenes
 		game.DegreeObjectiveText = Txt("DegreeObjectiveText", hud).GetComponent<Text>();
 		game.FlipObjectiveImage = Img("FlipObjectiveImage", hud).GetComponent<Image>();
 		game.FlipObjectiveText = Txt("FlipObjectiveText", hud).GetComponent<Text>();
-		game.GameplayScreenElements = new[] { game.DegreeObjectiveImage.gameObject, game.DegreeObjectiveText.gameObject, game.FlipObjectiveImage.gameObject, game.FlipObjectiveText.gameObject };
+		game.GameplayScreenElements = new[] { Img("PauseButton", hud), game.DegreeObjectiveImage.gameObject, game.DegreeObjectiveText.gameObject, game.FlipObjectiveImage.gameObject, game.FlipObjectiveText.gameObject };
 		game.LevelCompleteFader = Img("LevelCompleteFader", hud, false);
 		game.LevelCompleteScreen = Img("LevelCompleteScreen", hud, false);
 		game.Stars = Imgs(game.LevelCompleteScreen, "Star1", "Star2", "Star3").Select(s => s.GetComponent<Image>()).ToArray();
 		foreach (var star in game.Stars)
 			star.transform.localScale = new Vector3(0, 0, 0);
+		game.PauseFader = Img("PauseFader", hud, false);
+		game.PauseScreen = Img("PauseScreen", hud, false);
+		game.GameoverFader = Img("GameoverFader", hud, false);
+		game.GameoverScreen = Img("GameoverScreen", hud, false);
+
+		var tutorial = Obj("TutorialManager").AddComponent<TutorialManager>();
+		tutorial.Screen = Imgs(Img("TutorialPanel", hud, false), "TutorialScreen1", "TutorialScreen2", "TutorialScreen3");
+		foreach (var screen in tutorial.Screen)
+			screen.SetActive(false);
+		Obj("FPS").AddComponent<FPSscript>().fpsText = Txt("FPSText", hud).GetComponent<Text>();
+		RenderSettings.skybox = new Material();
+		Obj("Skybox").AddComponent<FadeSkybox>();
+		Obj("ScreenShot").AddComponent<ScreenShot>();
+		for (int i = 1; i <= 2; i++)
+			Obj("FloatingBall" + i).AddComponent<WaterUtils.ObjUpDown>().transform.position = new Vector3(i * 4 - 6, 0, 3);
 	}
 }

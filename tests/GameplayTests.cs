@@ -9,7 +9,7 @@ using static MenuTests;
 /// <summary>
 /// Jobs 7 to 11: level 1 played from the menu with the host's commands.
 /// </summary>
-public class GameplayTests
+public partial class GameplayTests
 {
 	readonly string output;
 

@@ -274,6 +274,7 @@ namespace UnityEngine
 			pending = null;
 			objects.RemoveAll(o => !o.root.kept);
 			routines.RemoveAll(r => !objects.Contains(r.owner.gameObject));
+			RenderSettings.skybox = null;
 			active = new Scene { buildIndex = index, name = scenes[index].name };
 			scenes[index].build();
 			Awake();

@@ -359,7 +359,6 @@ public class EventManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.3f);
         go.SetActive(false);
-        StopCoroutine("DisableComponent");
     }
 
     void MenuFadeOut()

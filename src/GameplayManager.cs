@@ -161,6 +161,8 @@ public class GameplayManager : MonoBehaviour
 		{
 			AudioManager.Instance.PlayButton();
 			GameEvents.Instance.CurrentScreen = (int)GameEvents.CurScreen.Gameplay;
+			// A pause tapped less than 0.3 s ago must not stop time after this.
+			StopCoroutine("SetUnityTime");
 			// Time has to be restored before the closing tweens start, or they would never
 			// advance.
 			Time.timeScale = 1;
@@ -303,7 +305,6 @@ public class GameplayManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.3f);
 		go.SetActive(false);
-		StopCoroutine("DisableComponent");
 	}
 
 	/// <summary>
@@ -359,15 +360,16 @@ public class GameplayManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The fade reuses the shared TheColor field. A popup shown in between changes its value.
+	/// The fade keeps its own copy of the shown color, so a popup shown in between can't change it.
 	/// </summary>
 	IEnumerator DisableText(GameObject go)
 	{
 		Text theText = go.GetComponent<Text>();
+		Color theColor = TheColor;
 		yield return new WaitForSeconds(1);
-		theText.color = TheColor;
-		TheColor.a = 0;
-		theText.DOColor(TheColor, 0.5f);
+		theText.color = theColor;
+		theColor.a = 0;
+		theText.DOColor(theColor, 0.5f);
 		yield return new WaitForSeconds(1);
 		go.SetActive(false);
 		StopCoroutine("DisableText");
@@ -417,10 +419,11 @@ public class GameplayManager : MonoBehaviour
 	IEnumerator DisableImage(GameObject go)
 	{
 		Image theImage = go.GetComponent<Image>();
+		Color theColor = TheColor;
 		yield return new WaitForSeconds(1);
-		theImage.color = TheColor;
-		TheColor.a = 0;
-		theImage.DOColor(TheColor, 0.5f);
+		theImage.color = theColor;
+		theColor.a = 0;
+		theImage.DOColor(theColor, 0.5f);
 		yield return new WaitForSeconds(1);
 		go.SetActive(false);
 		StopCoroutine("DisableImage");

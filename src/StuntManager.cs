@@ -44,7 +44,7 @@ public class StuntManager : MonoBehaviour
 		if (StickmanAngle >= 0 && StickmanAngle <= 270)
 			DiveAngle = 270 - StickmanAngle;
 
-		if (StickmanAngle >= 270 && StickmanAngle <= 360)
+		if (StickmanAngle > 270 && StickmanAngle <= 360)
 			DiveAngle = 360 - StickmanAngle + 270;
 
 		// Bands 150-200 and 260-330 trigger the fixed white feedback sprites. Other angles show

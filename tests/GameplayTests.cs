@@ -7,7 +7,7 @@ using Xunit;
 using static MenuTests;
 
 /// <summary>
-/// Jobs 7 to 11: level 1 played from the menu with the host's commands.
+/// Level 1 played from the menu with the host's commands.
 /// </summary>
 public partial class GameplayTests
 {

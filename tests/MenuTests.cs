@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 6: boot and the main menu, driven with the host's commands.
+/// Boot and the main menu, driven with the host's commands.
 /// </summary>
 public class MenuTests
 {

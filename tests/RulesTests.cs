@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The rules the jobs rest on, through the game's own classes on the stand-in engine.
+/// The game's rules, through its own classes on the stand-in engine.
 /// </summary>
 public class RulesTests
 {

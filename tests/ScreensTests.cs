@@ -8,7 +8,7 @@ using Xunit;
 using static MenuTests;
 
 /// <summary>
-/// Jobs 12 to 20: the gameplay screens and scene scripts, from level 1 on a first play.
+/// The gameplay screens and scene scripts, from level 1 on a first play.
 /// </summary>
 public partial class GameplayTests
 {

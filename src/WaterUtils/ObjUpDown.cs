@@ -18,7 +18,7 @@ namespace WaterUtils
                   timer += Time.deltaTime;
 
                   // Bobs ±1 unit around the starting position with a period of about 6.28 s.
-                  transform.position = defPos + Vector3.up * Mathf.Sin(timer * 1f) * 1f;
+                  transform.position = defPos + Vector3.up * Mathf.Sin(timer);
           }
   }
 }
